@@ -32,6 +32,17 @@ namespace PELDEBEX.ServerCluster.Personal
         private readonly object _syncRoot;
 
         /// <summary>
+        /// The service controllers belong to the caller; the portal, the account storage and the
+        /// purchase page are this library's own.
+        /// </summary>
+        public ActivationBiz(IServiceController serviceController,
+            IServiceController watchDogServiceController, IServiceController backupServiceController)
+            : this(new Portal(new WindowsInstaller()), serviceController, watchDogServiceController,
+                  backupServiceController, new UserDao(), new RegistryDao(), new PurchaseOnline())
+        {
+        }
+
+        /// <summary>
         /// The backup controller is stored in _ministryServiceController. Dispose and InitEvents
         /// never touch it, so its lifetime and progress events stay with the caller.
         /// </summary>
@@ -191,9 +202,7 @@ namespace PELDEBEX.ServerCluster.Personal
                 m_registryDao.Create(EmailAddress, Password);
                 progressEventArgs = new ProgressEventArgs(LanguageService.GetString(StringResources.Progress_Message_StartService, Constants.ProductName), 30);
                 OnActivateProgress(progressEventArgs);
-                // The main service range begins at 15 while the message just before reported 30,
-                // so the bar can move backwards at this point.
-                m_serviceController.StartPercent = 15;
+                m_serviceController.StartPercent = 30;
                 m_serviceController.TotalPercent = 60;
                 m_serviceController.StartWithProgress(TimeSpan.FromSeconds(15));
                 m_watchDogServiceController.StartPercent = 61;
@@ -278,16 +287,15 @@ namespace PELDEBEX.ServerCluster.Personal
                 if (!resultVerifySerialNumber.Successful && ActivationCodeFromMacAddress != 0)
                 {
                     _logger.LogInformation(
-                        $"Verify serial with ActivationCode doesn't successfull, start verify second with ActivationCodeFromMacAddress value {ActivationCode}");
+                        $"Verify serial with ActivationCode doesn't successfull, start verify second with ActivationCodeFromMacAddress value {ActivationCodeFromMacAddress}");
                     resultVerifySerialNumber =
                        m_portal.VerifySerialNumber(SerialNumber, ActivationCodeFromMacAddress, "HW1");
                 }
                 if (!resultVerifySerialNumber.Successful)
                 {
 
-                    // When the MAC-based attempt was skipped, this message still names it, and the
-                    // value logged is ActivationCodeFromMacAddress.
-                    _logger.LogInformation($"Verify serial with ActivationCodeFromMacAddress doesn't successfull, start verify third with ActivationCodeOld value {ActivationCodeFromMacAddress}");
+                    // When the MAC-based attempt was skipped, this message still names it.
+                    _logger.LogInformation($"Verify serial with ActivationCodeFromMacAddress doesn't successfull, start verify third with ActivationCodeOld value {ActivationCodeOld}");
                     resultVerifySerialNumber =
                        m_portal.VerifySerialNumber(SerialNumber, ActivationCodeOld, "HW1");
                 }

@@ -314,10 +314,11 @@ namespace PELDEBEX.ServerCluster.Personal
 				licenseInfo = ActivationUtils.Post<UserRequestInfo, LicenseInfo>(
 					url, 
 					userRequestInfo);
-				if (licenseInfo.Status == Status.Failed)
-				{
-					throw new ApplicationException(licenseInfo.Message);
-				}
+			}
+
+			if (licenseInfo.Status == Status.Failed)
+			{
+				throw new ApplicationException(licenseInfo.Message);
 			}
 
 			string fileName = Path.Combine("Licenses", Guid.NewGuid().ToString());
@@ -446,10 +447,11 @@ namespace PELDEBEX.ServerCluster.Personal
 				licenseInfo = ActivationUtils.Post<UserRequestInfo, LicenseInfo>(
 					url,
 					userRequestInfo);
-				if (licenseInfo.Status == Status.Failed)
-				{
-					throw new ApplicationException(licenseInfo.Message);
-				}
+			}
+
+			if (licenseInfo.Status == Status.Failed)
+			{
+				throw new ApplicationException(licenseInfo.Message);
 			}
 
 			string fileName = Path.Combine("Licenses", Guid.NewGuid().ToString());
