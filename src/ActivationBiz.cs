@@ -199,7 +199,7 @@ namespace PELDEBEX.ServerCluster.Personal
                 m_userDao.Save(ServerInstallDir, FirstName, LastName, EmailAddress, Password);
                 progressEventArgs = new ProgressEventArgs(LanguageService.GetString(StringResources.Progress_Message_UpdateRegistry), 25);
                 OnActivateProgress(progressEventArgs);
-                m_registryDao.Create(EmailAddress, Password);
+                m_registryDao.Create(EmailAddress, Encryption.EncryptRegistry(Password));
                 progressEventArgs = new ProgressEventArgs(LanguageService.GetString(StringResources.Progress_Message_StartService, Constants.ProductName), 30);
                 OnActivateProgress(progressEventArgs);
                 m_serviceController.StartPercent = 30;

@@ -316,7 +316,7 @@ namespace PELDEBEX.ServerCluster.Personal
 					userRequestInfo);
 			}
 
-			if (licenseInfo.Status == Status.Failed)
+			if (licenseInfo.Status != Status.Successful)
 			{
 				throw new ApplicationException(licenseInfo.Message);
 			}
@@ -449,7 +449,7 @@ namespace PELDEBEX.ServerCluster.Personal
 					userRequestInfo);
 			}
 
-			if (licenseInfo.Status == Status.Failed)
+			if (licenseInfo.Status != Status.Successful)
 			{
 				throw new ApplicationException(licenseInfo.Message);
 			}

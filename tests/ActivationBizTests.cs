@@ -108,6 +108,47 @@ namespace PELDEBEX.ServerCluster.Personal.Tests
         }
 
         [Fact]
+        public void GettingStartInstallsTheGivenLicenceSavesTheAccountAndStartsTheServices()
+        {
+            using (var installation = new Installation())
+            using (Installation.StartPortal("{\"status\":0,\"licenseString\":\"<License />\"}"))
+            {
+                IActivationBiz activation = installation.Activation;
+                activation.FirstName = "Ada";
+                activation.LastName = "Lovelace";
+                activation.EmailAddress = Email;
+                activation.Password = "secret";
+
+                activation.GettingStart(true);
+
+                Assert.Empty(installation.Failures);
+                Assert.Equal(1, installation.Done);
+                Assert.Equal("<License />", File.ReadAllText(installation.InstalledLicense));
+                Assert.Equal("Ada|Lovelace|ada@example.com|secret|True", File.ReadAllText(Path.Combine(installation.ServerDir, "ADInfo", "Registry.txt")));
+                string account = File.ReadAllText(Path.Combine(installation.ApplicationData, "ADInfo", "Registry.txt"));
+                Assert.StartsWith(Email + "\r\n", account);
+                Assert.DoesNotContain("secret", account);
+                AssertRunning(installation.Main, installation.WatchDog, installation.Backup);
+            }
+        }
+
+        [Fact]
+        public void GettingStartFailsWhenThePortalAnswersWithAnException()
+        {
+            using (var installation = new Installation())
+            using (Installation.StartPortal("{\"status\":1,\"message\":\"The portal failed.\"}"))
+            {
+                installation.Activation.EmailAddress = Email;
+
+                installation.Activation.GettingStart(true);
+
+                Assert.Equal(new[] { "The portal failed." }, installation.Failures);
+                Assert.Equal(0, installation.Done);
+                Assert.False(installation.Activation.HasLicense());
+            }
+        }
+
+        [Fact]
         public void PurchaseOnlineWithALicenceThatHasNoPurchaseUrlIsDone()
         {
             using (var installation = new Installation())

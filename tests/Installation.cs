@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
 using LicensePortal;
 using Microsoft.Win32;
 using PELDEBEX.Library.WindowsService;
@@ -75,6 +78,38 @@ namespace PELDEBEX.ServerCluster.Personal.Tests
         public static IDisposable StartPortal()
         {
             return new LicensePortalServer(ConfigurationManager.AppSettings["ActivationUrl"] + "/");
+        }
+
+        /// <summary>
+        /// A portal that gives every request the same JSON answer, for the answers that the
+        /// stand-in never gives, listening where the test project's App.config points Portal.
+        /// </summary>
+        public static IDisposable StartPortal(string answer)
+        {
+            var listener = new HttpListener();
+            listener.Prefixes.Add(ConfigurationManager.AppSettings["ActivationUrl"] + "/");
+            listener.Start();
+            byte[] body = Encoding.UTF8.GetBytes(answer);
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    HttpListenerContext context;
+                    try
+                    {
+                        context = listener.GetContext();
+                    }
+                    catch (Exception) when (!listener.IsListening)
+                    {
+                        return;
+                    }
+
+                    context.Response.ContentType = "application/json; charset=utf-8";
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
+            return listener;
         }
 
         public string WriteFile(string name, string content)
