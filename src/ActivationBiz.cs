@@ -25,7 +25,7 @@ namespace PELDEBEX.ServerCluster.Personal
         protected readonly IPortal m_portal;
         protected readonly IServiceController m_serviceController;
         protected readonly IServiceController m_watchDogServiceController;
-        private readonly IServiceController _ministryServiceController;
+        private readonly IServiceController _backupServiceController;
         protected readonly IUserDao m_userDao;
         protected readonly IRegistryDao m_registryDao;
         protected readonly IPurchaseOnline m_purchaseOnline;
@@ -43,8 +43,8 @@ namespace PELDEBEX.ServerCluster.Personal
         }
 
         /// <summary>
-        /// The backup controller is stored in _ministryServiceController. Dispose and InitEvents
-        /// never touch it, so its lifetime and progress events stay with the caller.
+        /// Dispose and InitEvents never touch the backup controller, so its lifetime and progress
+        /// events stay with the caller.
         /// </summary>
         internal ActivationBiz(IPortal portal, IServiceController serviceController,
             IServiceController watchDogServiceController, IServiceController backupServiceController,
@@ -54,7 +54,7 @@ namespace PELDEBEX.ServerCluster.Personal
             m_portal = portal;
             m_serviceController = serviceController;
             m_watchDogServiceController = watchDogServiceController;
-            _ministryServiceController = backupServiceController;
+            _backupServiceController = backupServiceController;
             m_userDao = userDao;
             m_registryDao = registryDao;
             m_purchaseOnline = purchaseOnline;
@@ -137,9 +137,9 @@ namespace PELDEBEX.ServerCluster.Personal
                 m_watchDogServiceController.StartPercent = 50;
                 m_watchDogServiceController.TotalPercent = 55;
                 m_watchDogServiceController.StartWithProgress(TimeSpan.FromSeconds(6));
-                _ministryServiceController.StartPercent = 56;
-                _ministryServiceController.TotalPercent = 60;
-                _ministryServiceController.StartWithProgress(TimeSpan.FromSeconds(6));
+                _backupServiceController.StartPercent = 56;
+                _backupServiceController.TotalPercent = 60;
+                _backupServiceController.StartWithProgress(TimeSpan.FromSeconds(6));
                 OnActivateDone(EventArgs.Empty);
             }
             catch (Exception e)
@@ -164,9 +164,9 @@ namespace PELDEBEX.ServerCluster.Personal
                 m_watchDogServiceController.StartPercent = 91;
                 m_watchDogServiceController.TotalPercent = 95;
                 m_watchDogServiceController.StartWithProgress(TimeSpan.FromSeconds(6));
-                _ministryServiceController.StartPercent = 96;
-                _ministryServiceController.TotalPercent = 100;
-                _ministryServiceController.StartWithProgress(TimeSpan.FromSeconds(6));
+                _backupServiceController.StartPercent = 96;
+                _backupServiceController.TotalPercent = 100;
+                _backupServiceController.StartWithProgress(TimeSpan.FromSeconds(6));
                 OnActivateDone(EventArgs.Empty);
             }
             catch (Exception e)
@@ -208,9 +208,9 @@ namespace PELDEBEX.ServerCluster.Personal
                 m_watchDogServiceController.StartPercent = 61;
                 m_watchDogServiceController.TotalPercent = 65;
                 m_watchDogServiceController.StartWithProgress(TimeSpan.FromSeconds(6));
-                _ministryServiceController.StartPercent = 66;
-                _ministryServiceController.TotalPercent = 70;
-                _ministryServiceController.StartWithProgress(TimeSpan.FromSeconds(6));
+                _backupServiceController.StartPercent = 66;
+                _backupServiceController.TotalPercent = 70;
+                _backupServiceController.StartWithProgress(TimeSpan.FromSeconds(6));
                 OnActivateDone(EventArgs.Empty);
             }
             catch (Exception e)
