@@ -321,11 +321,11 @@ namespace PELDEBEX.ServerCluster.Personal
 				throw new ApplicationException(licenseInfo.Message);
 			}
 
-			string fileName = Path.Combine("Licenses", Guid.NewGuid().ToString());
-			string licenseFile = Path.Combine(fileName, "license.xml");
-			if (!Directory.Exists(fileName))
+			string licenseDirectory = Path.Combine("Licenses", Guid.NewGuid().ToString());
+			string licenseFile = Path.Combine(licenseDirectory, "license.xml");
+			if (!Directory.Exists(licenseDirectory))
 			{
-				Directory.CreateDirectory(fileName);
+				Directory.CreateDirectory(licenseDirectory);
 			}
 
 			File.WriteAllText(licenseFile, licenseInfo.LicenseString);
@@ -454,11 +454,11 @@ namespace PELDEBEX.ServerCluster.Personal
 				throw new ApplicationException(licenseInfo.Message);
 			}
 
-			string fileName = Path.Combine("Licenses", Guid.NewGuid().ToString());
-			string licenseFile = Path.Combine(fileName, "license.xml");
-			if (!Directory.Exists(fileName))
+			string licenseDirectory = Path.Combine("Licenses", Guid.NewGuid().ToString());
+			string licenseFile = Path.Combine(licenseDirectory, "license.xml");
+			if (!Directory.Exists(licenseDirectory))
 			{
-				Directory.CreateDirectory(fileName);
+				Directory.CreateDirectory(licenseDirectory);
 			}
 
 			File.WriteAllText(licenseFile, licenseInfo.LicenseString);
@@ -474,8 +474,7 @@ namespace PELDEBEX.ServerCluster.Personal
 		/// </returns>
 		protected virtual string GetDestinationPath()
 		{
-			string installLocation;
-			installLocation = this._windowsInstaller.GetInstallLocation(new Guid(ProductCodes.UpdaterProduct));
+			string installLocation = this._windowsInstaller.GetInstallLocation(new Guid(ProductCodes.UpdaterProduct));
 			return Path.Combine(installLocation, "license.xml");
 		}
 		#endregion

@@ -70,7 +70,7 @@ namespace PELDEBEX.ServerCluster.Personal
 			_logger.LogDebug("updater is not installed or license file doesn't exist");
 
 			// open web-site
-			Process.Start(string.Format(LanguageService.GetString(StringResources.Progress_Message_StartPurchase)));
+			Process.Start(LanguageService.GetString(StringResources.Progress_Message_StartPurchase));
 		}
 		#endregion
 	}

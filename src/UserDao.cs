@@ -50,7 +50,7 @@ namespace PELDEBEX.ServerCluster.Personal
 		/// </param>
 		public void Save(string installDir, string firstName, string lastName, string emailAddress, string password)
 		{
-			_logger.LogDebug("start to save account in registry {emailAddres}", emailAddress);
+			_logger.LogDebug("start to save account in registry {emailAddress}", emailAddress);
 
 			_logger.LogDebug("installDir is {installDir}", installDir);
 
