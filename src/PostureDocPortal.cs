@@ -19,7 +19,7 @@ namespace PELDEBEX.ServerCluster.Personal
         /// <param name="licenseFile"></param>
         public void CopyLicense(string licenseFile)
         {
-            var dest = GetDestnationPath();
+            var dest = GetDestinationPath();
             if (File.Exists(dest))
                 File.SetAttributes(dest, FileAttributes.Normal);
             if (File.Exists(licenseFile))
@@ -28,7 +28,7 @@ namespace PELDEBEX.ServerCluster.Personal
 
         public bool HasLicense()
         {
-            var dest = GetDestnationPath();
+            var dest = GetDestinationPath();
             return File.Exists(dest);
         }
 
@@ -55,9 +55,9 @@ namespace PELDEBEX.ServerCluster.Personal
             bool isExpired = result.ProductLicense.ExpiryDate < DateTime.UtcNow;
             bool isActivated = result.Status == PELDEBEX.ServerCluster.Personal.PostureDocActivation.Status.Successful;
             int activationCode = result.ProductLicense.ActivationCode;
-            bool isCanceled = false;
+            bool hasDocPrinterLicense = false;
             string message = result.Message;
-            var info = new SingleProductLicenseInfo(isExpired, isActivated, activationCode, isCanceled, message);
+            var info = new SingleProductLicenseInfo(isExpired, isActivated, activationCode, hasDocPrinterLicense, message);
             return info;
         }
         public VerifyResult Verify(bool isNew, string emailAddress, string password)
@@ -153,7 +153,7 @@ namespace PELDEBEX.ServerCluster.Personal
 
             return path;
         }
-        private string GetDestnationPath()
+        private string GetDestinationPath()
         {
             string appPath = GetPostureDocInstallPath();
             return Path.Combine(appPath, @"PostureDoc.lic");
